@@ -237,7 +237,8 @@ public static class EncodingDetector
         }
         finally
         {
-            Marshal.FinalReleaseComObject(ml);
+            if (Marshal.IsComObject(ml))
+                Marshal.FinalReleaseComObject(ml);
         }
         return result;
     }
@@ -296,7 +297,8 @@ public static class EncodingDetector
         }
         finally
         {
-            Marshal.FinalReleaseComObject(ml);
+            if (Marshal.IsComObject(ml))
+                Marshal.FinalReleaseComObject(ml);
         }
         return detectedEncodings.ToArray();
     }
@@ -368,7 +370,8 @@ public static class EncodingDetector
         }
         finally
         {
-            Marshal.FinalReleaseComObject(ml);
+            if (Marshal.IsComObject(ml))
+                Marshal.FinalReleaseComObject(ml);
         }
         return detectedEncodings.ToArray();
     }

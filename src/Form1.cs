@@ -5,6 +5,9 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
+using System.Net;
+using System.Reflection;
+using System.Security.Cryptography;
 using System.Windows.Forms;
 using ComponentFactory.Krypton.Toolkit;
 using Notepad.Properties;
@@ -126,6 +129,386 @@ public sealed partial class MainForm : Form
   private delegate void VersionHandler(Version latestVersion, Version installedVersion);
 
   private delegate void CallbackHandler();
+
+  private void InitializeEditor()
+  {
+    recentItemsList = new List<RecentItemsPropertySet>();
+    fontControl.FamilyName = editor.Font.Name;
+    fontControl.Size = (decimal)editor.Font.SizeInPoints;
+    fontControl.Bold = editor.Font.Bold;
+    fontControl.Italic = editor.Font.Italic;
+    fontControl.Underline = editor.Font.Underline;
+    fontControl.Strikethrough = editor.Font.Strikeout;
+    ribbonCheckBox1.BooleanValue = editor.WordWrap;
+    ribbonCheckBox2.BooleanValue = true;
+    UpdateTitle();
+    editor_CaretMoved(editor, EventArgs.Empty);
+  }
+
+  /// <summary>
+  /// Shows the file's text, read in the encoding detected from its bytes; a file that can't be read is reported and
+  /// the editor keeps its text.
+  /// </summary>
+  private void OpenFile(string fileName)
+  {
+    try
+    {
+      using (StreamReader reader = EncodingDetector.OpenTextFile(fileName))
+      {
+        editor.Text = reader.ReadToEnd();
+      }
+    }
+    catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException)
+    {
+      KryptonMessageBox.Show(exception.Message, "Notepad", MessageBoxButtons.OK, MessageBoxIcon.Error);
+      return;
+    }
+    Remember(fileName);
+  }
+
+  private void Remember(string fileName)
+  {
+    filePath = fileName;
+    hasChanges = false;
+    UpdateTitle();
+    recentItemsList.RemoveAll(item => item.Label == fileName);
+    recentItemsList.Insert(0, new RecentItemsPropertySet { Label = fileName });
+    recentItems.RecentItems = recentItemsList;
+  }
+
+  private void UpdateTitle()
+  {
+    Text = (filePath.Length == 0 ? "Untitled" : Path.GetFileName(filePath)) + " - Notepad";
+  }
+
+  /// <summary>
+  /// With unsaved changes, asks whether to save them; false when the command should stop.
+  /// </summary>
+  private bool ConfirmChanges()
+  {
+    if (!hasChanges)
+    {
+      return true;
+    }
+    DialogResult answer = KryptonMessageBox.Show("Do you want to save changes to " + Text + "?", "Notepad",
+      MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+    return answer == DialogResult.No || (answer == DialogResult.Yes && Save());
+  }
+
+  private bool Save()
+  {
+    return filePath.Length == 0 ? SaveAs() : WriteFile(filePath);
+  }
+
+  private bool SaveAs()
+  {
+    return saveFileDialog.ShowDialog(this) == DialogResult.OK && WriteFile(saveFileDialog.FileName);
+  }
+
+  private bool WriteFile(string fileName)
+  {
+    File.WriteAllText(fileName, editor.Text, EncodingDetector.DetectOutboundEncodingWithFallback(editor.Text));
+    Remember(fileName);
+    return true;
+  }
+
+  private void ribbonButton1_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    if (ConfirmChanges())
+    {
+      editor.Clear();
+      filePath = string.Empty;
+      hasChanges = false;
+      UpdateTitle();
+    }
+  }
+
+  private void ribbonButton2_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    if (ConfirmChanges() && openFileDialog.ShowDialog(this) == DialogResult.OK)
+    {
+      OpenFile(openFileDialog.FileName);
+    }
+  }
+
+  private void ribbonButton3_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    Save();
+  }
+
+  private void ribbonButton4_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    SaveAs();
+  }
+
+  private void ribbonButton9_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    Close();
+  }
+
+  private void recentItems_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    if (ConfirmChanges())
+    {
+      OpenFile(recentItemsList[recentItems.SelectedIndex].Label);
+    }
+  }
+
+  private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
+  {
+    if (!ConfirmChanges())
+    {
+      e.Cancel = true;
+      return;
+    }
+    Settings.Default.FormState = WindowState;
+    if (WindowState == FormWindowState.Normal)
+    {
+      Settings.Default.NewSize = Size;
+      Settings.Default.NotepadLocation = Location;
+    }
+    Settings.Default.Save();
+  }
+
+  private void editor_TextChanged(object sender, EventArgs e)
+  {
+    hasChanges = true;
+    editor_CaretMoved(sender, e);
+  }
+
+  private void editor_CaretMoved(object sender, EventArgs e)
+  {
+    string beforeCaret = editor.Text.Substring(0, editor.SelectionStart);
+    int column = beforeCaret.Length - beforeCaret.LastIndexOf('\n');
+    statusLabel.Text = string.Format("Ln {0}, Col {1}", beforeCaret.Split('\n').Length, column);
+  }
+
+  private void ribbonButton10_ExecuteEvent(object sender, EventArgs e)
+  {
+    editor.Paste();
+  }
+
+  private void ribbonButton11_ExecuteEvent(object sender, EventArgs e)
+  {
+    editor.Cut();
+  }
+
+  private void ribbonButton12_ExecuteEvent(object sender, EventArgs e)
+  {
+    editor.Copy();
+  }
+
+  private void ribbonButton13_ExecuteEvent(object sender, EventArgs e)
+  {
+    editor.Undo();
+  }
+
+  private void ribbonButton14_ExecuteEvent(object sender, EventArgs e)
+  {
+    editor.SelectAll();
+  }
+
+  private void ribbonButton15_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    editor.SelectedText = DateTime.Now.ToString();
+  }
+
+  private void fontControl_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    FontStyle style = (fontControl.Bold ? FontStyle.Bold : 0) | (fontControl.Italic ? FontStyle.Italic : 0)
+      | (fontControl.Underline ? FontStyle.Underline : 0) | (fontControl.Strikethrough ? FontStyle.Strikeout : 0);
+    editor.Font = new Font(fontControl.FamilyName, (float)fontControl.Size, style);
+  }
+
+  private void ribbonCheckBox1_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    editor.WordWrap = ribbonCheckBox1.BooleanValue;
+    editor.ScrollBars = editor.WordWrap ? ScrollBars.Vertical : ScrollBars.Both;
+  }
+
+  private void ribbonCheckBox2_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    statusStrip.Visible = ribbonCheckBox2.BooleanValue;
+  }
+
+  private void ribbonButton16_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    new OptionsDialog(this).Show(this);
+  }
+
+  private void ribbonButton17_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    if (searchText.Length == 0)
+    {
+      ribbonButton16_ExecuteEvent(sender, e);
+    }
+    else
+    {
+      FindNext(searchText, false, false);
+    }
+  }
+
+  /// <summary>
+  /// Selects the next match of text after the selection, from the top again when wrapping, and keeps the text for
+  /// Find Next; says so when there is none.
+  /// </summary>
+  internal void FindNext(string text, bool matchCase, bool wrapAround)
+  {
+    if (string.IsNullOrEmpty(text))
+    {
+      return;
+    }
+    searchText = text;
+    StringComparison comparison = matchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+    int index = editor.Text.IndexOf(text, editor.SelectionStart + editor.SelectionLength, comparison);
+    if (index < 0 && wrapAround)
+    {
+      index = editor.Text.IndexOf(text, comparison);
+    }
+    if (index < 0)
+    {
+      KryptonMessageBox.Show("Cannot find \"" + text + "\"", "Notepad", MessageBoxButtons.OK,
+        MessageBoxIcon.Information);
+      return;
+    }
+    editor.Select(index, text.Length);
+    editor.ScrollToCaret();
+  }
+
+  private void ribbonButton18_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    new FindReplaceForm(this).Show(this);
+  }
+
+  private void ribbonButton5_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    if (printDialog.ShowDialog(this) == DialogResult.OK)
+    {
+      printDocument.DocumentName = Text;
+      printDocument.Print();
+    }
+  }
+
+  private void ribbonButton6_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    pageSetupDialog.ShowDialog(this);
+  }
+
+  private void printDocument_BeginPrint(object sender, PrintEventArgs e)
+  {
+    stringReader = new StringReader(editor.Text);
+  }
+
+  /// <summary>
+  /// Draws as many lines as fit inside the margins, and asks for another page while lines remain.
+  /// </summary>
+  private void printDocument_PrintPage(object sender, PrintPageEventArgs e)
+  {
+    float lineHeight = editor.Font.GetHeight(e.Graphics);
+    float y = e.MarginBounds.Top;
+    string line;
+    while (y + lineHeight <= e.MarginBounds.Bottom && (line = stringReader.ReadLine()) != null)
+    {
+      e.Graphics.DrawString(line, editor.Font, Brushes.Black, e.MarginBounds.Left, y, StringFormat.GenericTypographic);
+      y += lineHeight;
+    }
+    e.HasMorePages = stringReader.Peek() != -1;
+  }
+
+  private void ribbonButton7_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    Cipher(StringCipher.Encrypt);
+  }
+
+  private void ribbonButton8_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    Cipher(StringCipher.Decrypt);
+  }
+
+  /// <summary>
+  /// Asks for a password and turns the text with it; a wrong password or a text that isn't encrypted is reported
+  /// and the text stays.
+  /// </summary>
+  private void Cipher(Func<string, string, string> cipher)
+  {
+    using (PasswordDialog dialog = new PasswordDialog())
+    {
+      if (dialog.ShowDialog(this) != DialogResult.OK)
+      {
+        return;
+      }
+      try
+      {
+        editor.Text = cipher(editor.Text, dialog.GetPassword());
+      }
+      catch (Exception exception) when (exception is FormatException || exception is CryptographicException)
+      {
+        KryptonMessageBox.Show(exception.Message, "Notepad", MessageBoxButtons.OK, MessageBoxIcon.Error);
+      }
+    }
+  }
+
+  private void ribbonButton19_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    if (!backgroundWorker.IsBusy)
+    {
+      backgroundWorker.RunWorkerAsync();
+    }
+  }
+
+  /// <summary>
+  /// Reads the latest version from the update feed and answers on the window's thread.
+  /// </summary>
+  private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
+  {
+    Version installedVersion = typeof(MainForm).Assembly.GetName().Version;
+    Version latestVersion;
+    try
+    {
+      using (WebClient client = new WebClient())
+      {
+        latestVersion = new Version(client.DownloadString(Settings.Default.UpdateUrl).Trim());
+      }
+    }
+    catch (Exception exception) when (exception is WebException || exception is ArgumentException
+      || exception is FormatException || exception is OverflowException)
+    {
+      Invoke(new CallbackHandler(delegate
+      {
+        KryptonMessageBox.Show("The update feed could not be read: " + exception.Message, "Notepad",
+          MessageBoxButtons.OK, MessageBoxIcon.Error);
+      }));
+      return;
+    }
+    if (latestVersion > installedVersion)
+    {
+      Invoke(new VersionHandler(ShowUpdate), latestVersion, installedVersion);
+    }
+    else
+    {
+      Invoke(new CallbackHandler(delegate
+      {
+        KryptonMessageBox.Show("Version " + installedVersion + " is current.", "Notepad", MessageBoxButtons.OK,
+          MessageBoxIcon.Information);
+      }));
+    }
+  }
+
+  private void ShowUpdate(Version latestVersion, Version installedVersion)
+  {
+    using (UpdateDialog dialog = new UpdateDialog(latestVersion, installedVersion))
+    {
+      dialog.ShowDialog(this);
+    }
+  }
+
+  private void ribbonButton20_ExecuteEvent(object sender, ExecuteEventArgs e)
+  {
+    using (AboutDialog dialog = new AboutDialog())
+    {
+      dialog.ShowDialog(this);
+    }
+  }
 }
 
 internal sealed partial class AboutDialog : Form
@@ -151,6 +534,42 @@ internal sealed partial class AboutDialog : Form
     copyrightLabel.Text = AssemblyCopyright();
     companyLinkLabel.Text = AssemblyCompany();
     descriptionTextBox.Text = AssemblyDescription();
+  }
+
+  private static string AssemblyTitle()
+  {
+    return AssemblyAttribute<AssemblyTitleAttribute>(attribute => attribute.Title);
+  }
+
+  private static string AssemblyProduct()
+  {
+    return AssemblyAttribute<AssemblyProductAttribute>(attribute => attribute.Product);
+  }
+
+  private static string AssemblyVersion()
+  {
+    return typeof(AboutDialog).Assembly.GetName().Version.ToString();
+  }
+
+  private static string AssemblyCopyright()
+  {
+    return AssemblyAttribute<AssemblyCopyrightAttribute>(attribute => attribute.Copyright);
+  }
+
+  private static string AssemblyCompany()
+  {
+    return AssemblyAttribute<AssemblyCompanyAttribute>(attribute => attribute.Company);
+  }
+
+  private static string AssemblyDescription()
+  {
+    return AssemblyAttribute<AssemblyDescriptionAttribute>(attribute => attribute.Description);
+  }
+
+  private static string AssemblyAttribute<T>(Func<T, string> value) where T : Attribute
+  {
+    T attribute = typeof(AboutDialog).Assembly.GetCustomAttribute<T>();
+    return attribute == null ? string.Empty : value(attribute);
   }
 
   protected override void Dispose(bool disposing)
@@ -184,6 +603,16 @@ public sealed partial class OptionsDialog : Form
     // size. The editor must already exist when this dialog is built.
     Font font = new Font(form1.editor.Font.FontFamily, 8.0f);
     kryptonTextBox1.StateCommon.Content.Font = font;
+  }
+
+  private void kryptonButton1_Click(object sender, EventArgs e)
+  {
+    mainForm.FindNext(kryptonTextBox1.Text, kryptonCheckBox1.Checked, kryptonCheckBox2.Checked);
+  }
+
+  private void kryptonButton2_Click(object sender, EventArgs e)
+  {
+    Close();
   }
 
   protected override void Dispose(bool disposing)

@@ -58,4 +58,12 @@ internal sealed class ImageResources {
 		object obj = GetResourceManager().GetObject("Newspaper16", resourceCulture);
 		return ((System.Drawing.Bitmap)(obj));
 	}
+
+	/// <summary>
+	///   Looks up a localized resource of type System.Drawing.Bitmap.
+	/// </summary>
+	internal static System.Drawing.Bitmap GetUpdateImage() {
+		object obj = GetResourceManager().GetObject("Update", resourceCulture);
+		return ((System.Drawing.Bitmap)(obj));
+	}
 }

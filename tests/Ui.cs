@@ -19,6 +19,17 @@ internal static class Ui
     return form;
   }
 
+  /// <summary>Lets the window handle its messages until the condition holds, for five seconds at most.</summary>
+  public static bool Until(Func<bool> condition)
+  {
+    for (int wait = 0; wait < 100 && !condition(); wait++)
+    {
+      Application.DoEvents();
+      System.Threading.Thread.Sleep(50);
+    }
+    return condition();
+  }
+
   public static ToolStripItem Item(Form form, string label)
   {
     return form.Controls.OfType<Ribbon>().Single().Items.Cast<ToolStripItem>().Single(item => item.Text == label);

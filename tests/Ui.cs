@@ -70,24 +70,42 @@ internal static class Ui
   public static string Modal(Action action, Action<Form> answer)
   {
     string seen = null;
+    int ticks = 0;
     using (Timer timer = new Timer { Interval = 100 })
     {
       timer.Tick += delegate
       {
         Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Modal && form.Visible);
-        if (modal == null || seen != null)
+        if (modal == null)
         {
           return;
         }
-        timer.Stop();
-        FieldInfo message = modal.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-        seen = message != null ? (string)message.GetValue(modal) : modal.Text;
-        answer(modal);
+        if (seen == null)
+        {
+          FieldInfo message = modal.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+          seen = message != null ? (string)message.GetValue(modal) : modal.Text;
+          answer(modal);
+        }
+        else if (++ticks > 50)
+        {
+          // A window that its answer left open, or a second one, is closed so that the run goes on.
+          modal.Close();
+        }
       };
       timer.Start();
       action();
     }
     return seen;
+  }
+
+  /// <summary>Types a path into a file dialog and presses its button.</summary>
+  public static Action<Form> File(string path, string button)
+  {
+    return modal =>
+    {
+      Find<ComboBox>(modal, box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+      Press(modal, button);
+    };
   }
 
   /// <summary>Presses the button of a modal window, as a click would.</summary>

@@ -176,9 +176,14 @@ public sealed partial class MainForm : Form
     recentItems.RecentItems = recentItemsList;
   }
 
+  private string DocumentName()
+  {
+    return filePath.Length == 0 ? "Untitled" : Path.GetFileName(filePath);
+  }
+
   private void UpdateTitle()
   {
-    Text = (filePath.Length == 0 ? "Untitled" : Path.GetFileName(filePath)) + " - Notepad";
+    Text = DocumentName() + " - Notepad";
   }
 
   /// <summary>
@@ -384,7 +389,7 @@ public sealed partial class MainForm : Form
   {
     if (printDialog.ShowDialog(this) == DialogResult.OK)
     {
-      printDocument.DocumentName = Text;
+      printDocument.DocumentName = DocumentName();
       printDocument.Print();
     }
   }

@@ -64,38 +64,50 @@ internal static class Ui
   }
 
   /// <summary>
-  /// Runs action; the first modal window it opens is handed to answer, which closes it. Returns that window's message
-  /// (a message box's text) or its title, or null when none opened.
+  /// Runs action; each modal window it opens is handed to the next answer, which closes it. Returns the last such
+  /// window's message (a message box's text) or its title, or null when none opened.
   /// </summary>
-  public static string Modal(Action action, Action<Form> answer)
+  public static string Modal(Action action, params Action<Form>[] answers)
   {
     string seen = null;
+    int answered = 0;
     int ticks = 0;
+    Form last = null;
     using (Timer timer = new Timer { Interval = 100 })
     {
       timer.Tick += delegate
       {
         Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Modal && form.Visible);
-        if (modal == null)
-        {
-          return;
-        }
-        if (seen == null)
+        if (modal != null && modal != last && answered < answers.Length)
         {
           FieldInfo message = modal.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
           seen = message != null ? (string)message.GetValue(modal) : modal.Text;
-          answer(modal);
+          last = modal;
+          ticks = 0;
+          answers[answered++](modal);
         }
-        else if (++ticks > 50)
+        else if (modal != null && ++ticks > 50)
         {
-          // A window that its answer left open, or a second one, is closed so that the run goes on.
+          // A window that its answer left open, or one with no answer, is closed so that the run goes on.
           modal.Close();
         }
       };
       timer.Start();
       action();
+      Until(() => answered == answers.Length);
     }
     return seen;
+  }
+
+  /// <summary>The texts of a window's controls, one a line.</summary>
+  public static string Texts(Control parent)
+  {
+    return string.Join("\n", parent.Controls.Cast<Control>().Select(control => control.Text + "\n" + Texts(control)));
+  }
+
+  public static void Accept(Form modal)
+  {
+    ((IButtonControl)modal.AcceptButton).PerformClick();
   }
 
   /// <summary>Types a path into a file dialog and presses its button.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -75,6 +76,8 @@ public class DialogTests
     string installed = typeof(MainForm).Assembly.GetName().Version.ToString();
     using (MainForm form = Ui.Show(new MainForm()))
     {
+      BackgroundWorker worker = (BackgroundWorker)typeof(MainForm)
+        .GetField("backgroundWorker", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
       File.WriteAllText(feed, "99.1\n");
       string shown = null;
       Ui.Modal(() => Ui.Click(form, "Check for Updates"), modal =>
@@ -85,8 +88,10 @@ public class DialogTests
       Assert.Contains("99.1", shown);
       Assert.Contains(installed, shown);
       Assert.EndsWith("No", shown);
+      Assert.True(Ui.Until(() => !worker.IsBusy));
       File.WriteAllText(feed, installed);
       Assert.Contains("current", Ui.Modal(() => Ui.Click(form, "Check for Updates"), Ui.Answer("OK")));
+      Assert.True(Ui.Until(() => !worker.IsBusy));
       File.Delete(feed);
       Assert.Contains("could not be read", Ui.Modal(() => Ui.Click(form, "Check for Updates"), Ui.Answer("OK")));
     }

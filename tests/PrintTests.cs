@@ -30,7 +30,7 @@ public class PrintTests
     string pdf = null;
     Assert.True(Ui.Until(() => (pdf = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf")
       .FirstOrDefault(file => File.GetLastWriteTime(file) > before) : null) != null
-      && Run("pdfinfo", pdf).Contains("Pages:")));
+      && Run("pdfinfo", pdf).Contains("Pages:"), 60));
     Assert.True(int.Parse(Run("pdfinfo", pdf).Split('\n').Single(line => line.StartsWith("Pages:")).Substring(6)) > 1);
     string text = Run("pdftotext", pdf + " -");
     Assert.Contains("Line 001", text);

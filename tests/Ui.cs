@@ -19,10 +19,10 @@ internal static class Ui
     return form;
   }
 
-  /// <summary>Lets the window handle its messages until the condition holds, for five seconds at most.</summary>
-  public static bool Until(Func<bool> condition)
+  /// <summary>Lets the window handle its messages until the condition holds, for some seconds at most.</summary>
+  public static bool Until(Func<bool> condition, int seconds = 5)
   {
-    for (int wait = 0; wait < 100 && !condition(); wait++)
+    for (int wait = 0; wait < seconds * 20 && !condition(); wait++)
     {
       Application.DoEvents();
       System.Threading.Thread.Sleep(50);

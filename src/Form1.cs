@@ -283,9 +283,16 @@ public sealed partial class MainForm : Form
 
   private void editor_CaretMoved(object sender, EventArgs e)
   {
-    string beforeCaret = editor.Text.Substring(0, editor.SelectionStart);
-    int column = beforeCaret.Length - beforeCaret.LastIndexOf('\n');
-    statusLabel.Text = string.Format("Ln {0}, Col {1}", beforeCaret.Split('\n').Length, column);
+    string text = editor.Text;
+    int caret = editor.SelectionStart;
+    int line = 1;
+    int lineStart = 0;
+    for (int index = text.IndexOf('\n', 0, caret); index >= 0; index = text.IndexOf('\n', index + 1, caret - index - 1))
+    {
+      line++;
+      lineStart = index + 1;
+    }
+    statusLabel.Text = string.Format("Ln {0}, Col {1}", line, caret - lineStart + 1);
   }
 
   private void ribbonButton10_ExecuteEvent(object sender, EventArgs e)

@@ -262,11 +262,11 @@ public static class EncodingDetector
             throw new COMException("Platform Error: Could not create CMultiLanguageClass instance.");
         try
         {
-            int[] detected = new int[detectionOrder.Length];
+            int[] detected = new int[detectionOrder != null ? detectionOrder.Length : Encoding.GetEncodings().Length];
             uint numDetected = (uint)detected.Length;
             ushort specialChar = 63; //Use char='?'
-            IntPtr pICodePages = Marshal.AllocCoTaskMem(4 * detectionOrder.Length);
-            IntPtr pDetectedCodePages = (detectionOrder == null) ? IntPtr.Zero : Marshal.AllocCoTaskMem(4 * detected.Length);
+            IntPtr pICodePages = (detectionOrder == null) ? IntPtr.Zero : Marshal.AllocCoTaskMem(4 * detectionOrder.Length);
+            IntPtr pDetectedCodePages = Marshal.AllocCoTaskMem(4 * detected.Length);
             try
             {
                 if (detectionOrder != null)
@@ -411,7 +411,16 @@ public static class EncodingDetector
     {
         if (value == null)
             throw new ArgumentNullException("value");
-        return OpenStreamReader(File.Open(value, FileMode.Open, FileAccess.Read));
+        Stream stream = File.Open(value, FileMode.Open, FileAccess.Read);
+        try
+        {
+            return OpenStreamReader(stream);
+        }
+        catch
+        {
+            stream.Dispose();
+            throw;
+        }
     }
 
     /// <summary>

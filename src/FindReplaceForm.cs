@@ -52,15 +52,25 @@ public sealed class FindReplaceForm : System.Windows.Forms.Form
         if (String.IsNullOrEmpty(txtSearchFor.Text))
             return;
         string replacement = txtSearchFor.Text.Replace("\r\n", "\n");
-        string toSearchFor = (chkRegex.Checked) ? "(" + replacement + ")" : Regex.Escape(replacement);
+        string toSearchFor = (chkRegex.Checked) ? replacement : Regex.Escape(replacement);
         Regex regex;
-        if (chkMatchCase.Checked)
-            regex = new Regex(toSearchFor);
-        else
-            regex = new Regex(toSearchFor, RegexOptions.IgnoreCase);
+        try
+        {
+            if (chkMatchCase.Checked)
+                regex = new Regex(toSearchFor);
+            else
+                regex = new Regex(toSearchFor, RegexOptions.IgnoreCase);
+        }
+        catch (ArgumentException ex)
+        {
+            ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show(ex.Message, "Notepad7", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            return;
+        }
         // Select Next.
         int start = m_main.editor.SelectionStart + m_main.editor.SelectionLength;
         Match m = regex.Match(m_main.editor.Text, start);
+        if (m.Success && m.Length == 0 && m.Index == start)
+            m = m.NextMatch();
         if (m.Success)
         {
             int mindex = m.Index;
@@ -78,7 +88,21 @@ public sealed class FindReplaceForm : System.Windows.Forms.Form
     /// <param name="e">Event data.</param>
     private void btnReplace_Click(object sender, EventArgs e)
     {
-        if (m_main.editor.SelectedText.Length > 0 && string.Compare(txtSearchFor.Text, m_main.editor.SelectedText, true) == 0)
+        bool matches = string.Compare(txtSearchFor.Text, m_main.editor.SelectedText, true) == 0;
+        if (chkRegex.Checked)
+        {
+            try
+            {
+                Match m = new Regex(txtSearchFor.Text.Replace("\r\n", "\n"), chkMatchCase.Checked ? RegexOptions.None : RegexOptions.IgnoreCase)
+                    .Match(m_main.editor.Text, m_main.editor.SelectionStart);
+                matches = m.Success && m.Index == m_main.editor.SelectionStart && m.Length == m_main.editor.SelectionLength;
+            }
+            catch (ArgumentException)
+            {
+                // The search below reports the pattern.
+            }
+        }
+        if (m_main.editor.SelectedText.Length > 0 && matches)
         {
             m_main.editor.SelectedText = txtReplaceWith.Text;
         }
@@ -95,14 +119,22 @@ public sealed class FindReplaceForm : System.Windows.Forms.Form
         if (String.IsNullOrEmpty(txtSearchFor.Text))
             return;
         string replacement = txtSearchFor.Text.Replace("\r\n", "\n");
-        string toSearchFor = (chkRegex.Checked) ? "(" + replacement + ")" : Regex.Escape(replacement);
+        string toSearchFor = (chkRegex.Checked) ? replacement : Regex.Escape(replacement);
         Regex regex;
-        if (chkMatchCase.Checked)
-            regex = new Regex(toSearchFor);
-        else
-            regex = new Regex(toSearchFor, RegexOptions.IgnoreCase);
+        try
+        {
+            if (chkMatchCase.Checked)
+                regex = new Regex(toSearchFor);
+            else
+                regex = new Regex(toSearchFor, RegexOptions.IgnoreCase);
+        }
+        catch (ArgumentException ex)
+        {
+            ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show(ex.Message, "Notepad7", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            return;
+        }
         // Replace All
-        m_main.editor.Text = regex.Replace(m_main.editor.Text, txtReplaceWith.Text);
+        m_main.editor.Text = regex.Replace(m_main.editor.Text, (chkRegex.Checked) ? txtReplaceWith.Text : txtReplaceWith.Text.Replace("$", "$$"));
     }
 
     /// <summary>

@@ -93,7 +93,14 @@ public sealed class StringCipher
     /// <returns>true if data is matching; otherwise false.</returns>
     public static bool MatchesEncrypted(string value, string encryptedBytes, string password)
     {
-        string decryptedText = Decrypt(encryptedBytes, password);
-        return (decryptedText == value);
+        try
+        {
+            string decryptedText = Decrypt(encryptedBytes, password);
+            return (decryptedText == value);
+        }
+        catch (Exception e) when (e is FormatException || e is CryptographicException)
+        {
+            return false;
+        }
     }
 }

@@ -32,6 +32,8 @@ public class DialogTests
       string encrypted = form.editor.Text;
       Assert.True(StringCipher.MatchesEncrypted("secret text", encrypted, "pw"));
       Assert.False(StringCipher.MatchesEncrypted("other text", encrypted, "pw"));
+      Assert.False(StringCipher.MatchesEncrypted("secret text", encrypted, "other"));
+      Assert.False(StringCipher.MatchesEncrypted("secret text", "secret text", "pw"));
       Assert.NotNull(Ui.Modal(() => Ui.Click(form, "Decrypt..."), Password("other"), Ui.Answer("OK")));
       Assert.Equal(encrypted, form.editor.Text);
       Ui.Modal(() => Ui.Click(form, "Decrypt..."), Password("pw"));

@@ -110,7 +110,8 @@ public class EditTests
       form.editor.Text = "a.b axb A.B c1 C2";
       Ui.Click(form, "Replace...");
       FindReplaceForm replace = form.OwnedForms.OfType<FindReplaceForm>().Single();
-      Ui.Find<TextBox>(replace, box => box.Name == "txtReplaceWith").Text = "#";
+      TextBox replaceWith = Ui.Find<TextBox>(replace, box => box.Name == "txtReplaceWith");
+      replaceWith.Text = "#";
       TextBox searchFor = Ui.Find<TextBox>(replace, box => box.Name == "txtSearchFor");
       searchFor.Text = "a.b";
       Ui.Press(replace, "Replace All");
@@ -131,6 +132,21 @@ public class EditTests
       Assert.Equal("# cat cat", form.editor.Text);
       Assert.Equal(2, form.editor.SelectionStart);
       Assert.Equal(3, form.editor.SelectionLength);
+      form.editor.Text = "c1 c2";
+      Check(replace, "Regular Expression", true);
+      searchFor.Text = "c(";
+      foreach (string button in new[] { "Find", "Replace All" })
+      {
+        Assert.NotNull(Ui.Modal(() => Ui.Press(replace, button), Ui.Answer("OK")));
+      }
+      Assert.Equal("c1 c2", form.editor.Text);
+      searchFor.Text = "c([0-9])";
+      Ui.Press(replace, "Find");
+      Ui.Press(replace, "Replace");
+      Assert.Equal("# c2", form.editor.Text);
+      replaceWith.Text = "<$1>";
+      Ui.Press(replace, "Replace All");
+      Assert.Equal("# <2>", form.editor.Text);
     }
   }
 }

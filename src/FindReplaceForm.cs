@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 /// <summary>
-/// Summary description for ReplaceForm.
+/// Finds and replaces text in the main form's editor.
 /// </summary>
 public sealed class FindReplaceForm : System.Windows.Forms.Form
 {
@@ -51,8 +51,8 @@ public sealed class FindReplaceForm : System.Windows.Forms.Form
     {
         if (String.IsNullOrEmpty(txtSearchFor.Text))
             return;
-        string replacement = txtSearchFor.Text.Replace("\r\n", "\n");
-        string toSearchFor = (chkRegex.Checked) ? replacement : Regex.Escape(replacement);
+        string searchText = txtSearchFor.Text.Replace("\r\n", "\n");
+        string toSearchFor = (chkRegex.Checked) ? searchText : Regex.Escape(searchText);
         Regex regex;
         try
         {
@@ -73,8 +73,7 @@ public sealed class FindReplaceForm : System.Windows.Forms.Form
             m = m.NextMatch();
         if (m.Success)
         {
-            int mindex = m.Index;
-            m_main.editor.Select(mindex, m.Length);
+            m_main.editor.Select(m.Index, m.Length);
             m_main.editor.ScrollToCaret();
         }
         else
@@ -110,7 +109,7 @@ public sealed class FindReplaceForm : System.Windows.Forms.Form
     }
 
     /// <summary>
-    /// Replaces the all match with the searched for text.
+    /// Replaces all matches with the replacement text.
     /// </summary>
     /// <param name="sender">Event sender.</param>
     /// <param name="e">Event data.</param>
@@ -118,8 +117,8 @@ public sealed class FindReplaceForm : System.Windows.Forms.Form
     {
         if (String.IsNullOrEmpty(txtSearchFor.Text))
             return;
-        string replacement = txtSearchFor.Text.Replace("\r\n", "\n");
-        string toSearchFor = (chkRegex.Checked) ? replacement : Regex.Escape(replacement);
+        string searchText = txtSearchFor.Text.Replace("\r\n", "\n");
+        string toSearchFor = (chkRegex.Checked) ? searchText : Regex.Escape(searchText);
         Regex regex;
         try
         {

@@ -30,41 +30,40 @@ public static class EncodingDetector
     /// </summary>
     static EncodingDetector()
     {
-        List<int> clistSystemASCII = new List<int>();
-        List<int> clistAllSingleByte = new List<int>();
-        List<int> clistAllMultiByte = new List<int>();
-        clistSystemASCII.Add(Encoding.ASCII.CodePage);
-        clistAllMultiByte.Add(Encoding.ASCII.CodePage);
-        clistAllSingleByte.Add(Encoding.ASCII.CodePage);
-        clistAllSingleByte.Add(Encoding.Default.CodePage);
+        List<int> outboundCodePages = new List<int>();
+        List<int> allCodePages = new List<int>();
+        List<int> inboundCodePages = new List<int>();
+        outboundCodePages.Add(Encoding.ASCII.CodePage);
+        inboundCodePages.Add(Encoding.ASCII.CodePage);
+        allCodePages.Add(Encoding.ASCII.CodePage);
+        allCodePages.Add(Encoding.Default.CodePage);
         if (Encoding.Default.IsSingleByte)
         {
-            clistSystemASCII.Add(Encoding.Default.CodePage);
-            clistAllMultiByte.Add(Encoding.Default.CodePage);
+            outboundCodePages.Add(Encoding.Default.CodePage);
+            inboundCodePages.Add(Encoding.Default.CodePage);
         }
-        clistAllSingleByte.Add(50220); //jis
-        clistAllMultiByte.Add(50220); //jis
-        clistSystemASCII.Add(Encoding.Unicode.CodePage);
+        allCodePages.Add(50220); //jis
+        inboundCodePages.Add(50220); //jis
+        outboundCodePages.Add(Encoding.Unicode.CodePage);
         foreach (EncodingInfo ei in Encoding.GetEncodings())
         {
-            if(!clistSystemASCII.Contains(ei.CodePage))
+            if(!outboundCodePages.Contains(ei.CodePage))
             {
-                Encoding tmpEncoding = Encoding.GetEncoding(ei.CodePage);
-                if(tmpEncoding.GetPreamble().Length > 0)
-                    clistSystemASCII.Add(ei.CodePage);
+                if(Encoding.GetEncoding(ei.CodePage).GetPreamble().Length > 0)
+                    outboundCodePages.Add(ei.CodePage);
             }
         }
-        OutboundCodePages = clistSystemASCII.ToArray();
+        OutboundCodePages = outboundCodePages.ToArray();
 
         foreach (EncodingInfo ei in Encoding.GetEncodings())
         {
             Encoding e = ei.GetEncoding();
             if (e.IsSingleByte)
             {
-                if (!clistAllSingleByte.Contains(ei.CodePage))
-                    clistAllSingleByte.Add(ei.CodePage);
+                if (!allCodePages.Contains(ei.CodePage))
+                    allCodePages.Add(ei.CodePage);
                 if (ei.CodePage <= 1258)
-                    clistAllMultiByte.Add(ei.CodePage);
+                    inboundCodePages.Add(ei.CodePage);
             }
         }
         foreach (EncodingInfo ei in Encoding.GetEncodings())
@@ -72,15 +71,15 @@ public static class EncodingDetector
             Encoding e = ei.GetEncoding();
             if(!e.IsSingleByte)
             {
-                if (!clistAllSingleByte.Contains(ei.CodePage))
-                    clistAllSingleByte.Add(ei.CodePage);
+                if (!allCodePages.Contains(ei.CodePage))
+                    allCodePages.Add(ei.CodePage);
                 if (ei.CodePage <= 1258)
-                    clistAllMultiByte.Add(ei.CodePage);
+                    inboundCodePages.Add(ei.CodePage);
             }
         }
-        clistAllMultiByte.Add(Encoding.Unicode.CodePage);
-        InboundCodePages = clistAllMultiByte.ToArray();
-        AllCodePages = clistAllSingleByte.ToArray();
+        inboundCodePages.Add(Encoding.Unicode.CodePage);
+        InboundCodePages = inboundCodePages.ToArray();
+        AllCodePages = allCodePages.ToArray();
     }
 
     /// <summary>
@@ -94,7 +93,7 @@ public static class EncodingDetector
             return true;
         foreach (char c in value)
         {
-            if (c > (char)127)
+            if (c > 127)
                 return false;
         }
         return true;

@@ -4,7 +4,7 @@ using System.Text;
 using System.IO;
 
 /// <summary>
-/// Encrypter className.
+/// Encrypts and decrypts strings with a password.
 /// </summary>
 public sealed class StringCipher
 {
@@ -63,8 +63,7 @@ public sealed class StringCipher
             aes.CreateEncryptor(), CryptoStreamMode.Write);
         cryptoStream.Write(value, 0, value.Length);
         cryptoStream.Close();
-        byte[] encryptedData = memoryStream.ToArray();
-        return encryptedData;
+        return memoryStream.ToArray();
     }
 
     /// <summary>
@@ -80,22 +79,21 @@ public sealed class StringCipher
             aes.CreateDecryptor(), CryptoStreamMode.Write);
         cryptoStream.Write(value, 0, value.Length);
         cryptoStream.Close();
-        byte[] plainTextBytes = memoryStream.ToArray();
-        return plainTextBytes;
+        return memoryStream.ToArray();
     }
 
     /// <summary>
     /// Validates that the input data matches the encryption bytes.
     /// </summary>
     /// <param name="value">Data to be compared.</param>
-    /// <param name="encryptedBytes">Encrypted bytes to compared the data against.</param>
+    /// <param name="encryptedValue">Encrypted string to compare the data against.</param>
     /// <param name="password">The password used to encrypt the data.</param>
     /// <returns>true if data is matching; otherwise false.</returns>
-    public static bool MatchesEncrypted(string value, string encryptedBytes, string password)
+    public static bool MatchesEncrypted(string value, string encryptedValue, string password)
     {
         try
         {
-            string decryptedText = Decrypt(encryptedBytes, password);
+            string decryptedText = Decrypt(encryptedValue, password);
             return (decryptedText == value);
         }
         catch (Exception e) when (e is FormatException || e is CryptographicException)

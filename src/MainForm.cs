@@ -605,16 +605,15 @@ public sealed partial class OptionsDialog : Form
   private KryptonButton kryptonButton2;
   private KryptonCheckBox kryptonCheckBox2;
 
-  public OptionsDialog(MainForm form1)
+  public OptionsDialog(MainForm main)
   {
     InitializeComponent();
     // Places the dialog at a fixed point near the top-left corner of the desktop.
     SetDesktopLocation(1, 1);
-    mainForm = form1;
+    mainForm = main;
     // The text box uses the editor's font family at a fixed 8-point size, not the editor's own
     // size. The editor must already exist when this dialog is built.
-    Font font = new Font(form1.editor.Font.FontFamily, 8.0f);
-    kryptonTextBox1.StateCommon.Content.Font = font;
+    kryptonTextBox1.StateCommon.Content.Font = new Font(main.editor.Font.FontFamily, 8.0f);
   }
 
   private void kryptonButton1_Click(object sender, EventArgs e)

@@ -30,7 +30,7 @@ public sealed class FindReplaceForm : System.Windows.Forms.Form
         // Required for designer support.
         InitializeComponent();
 
-        // Main Window Location
+        // Dialog Location
         this.SetDesktopLocation(1, 1);
 
         // Assign Parent Form.

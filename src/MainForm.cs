@@ -651,6 +651,15 @@ public sealed class EditorTextBox : TextBox
   {
     base.OnMouseUp(e);
   }
+
+  /// <summary>
+  /// Ends at the end of the text at most: Mono's TextBox counts past it after SelectAll, and the searches start there.
+  /// </summary>
+  public override int SelectionLength
+  {
+    get { return Math.Min(base.SelectionLength, TextLength - SelectionStart); }
+    set { base.SelectionLength = value; }
+  }
 }
 
 public sealed class PasswordDialog : Form

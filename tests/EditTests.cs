@@ -80,7 +80,7 @@ public class EditTests
   {
     using (MainForm form = Ui.Show(new MainForm()))
     {
-      form.editor.Text = "a cat and a Cat";
+      form.editor.Text = "a cat\nand a Cat";
       Ui.Click(form, "Find...");
       OptionsDialog find = form.OwnedForms.OfType<OptionsDialog>().Single();
       Ui.Find<TextBox>(find).Text = "cat";
@@ -95,7 +95,7 @@ public class EditTests
       Assert.Equal(0, form.editor.SelectionLength);
       Check(find, "Match case", false);
       Check(find, "Wrap around", true);
-      form.editor.Select(12, 3);
+      Ui.Click(form, "Select All");
       Ui.Press(find, "Find Next");
       Assert.Equal(2, form.editor.SelectionStart);
       Assert.Equal(3, form.editor.SelectionLength);

@@ -51,21 +51,9 @@ public sealed class FindReplaceForm : System.Windows.Forms.Form
     {
         if (String.IsNullOrEmpty(txtSearchFor.Text))
             return;
-        string searchText = txtSearchFor.Text.Replace("\r\n", "\n");
-        string toSearchFor = (chkRegex.Checked) ? searchText : Regex.Escape(searchText);
-        Regex regex;
-        try
-        {
-            if (chkMatchCase.Checked)
-                regex = new Regex(toSearchFor);
-            else
-                regex = new Regex(toSearchFor, RegexOptions.IgnoreCase);
-        }
-        catch (ArgumentException ex)
-        {
-            ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show(ex.Message, "Notepad7", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        Regex regex = SearchRegex();
+        if (regex == null)
             return;
-        }
         // Select Next.
         int start = m_main.editor.SelectionStart + m_main.editor.SelectionLength;
         Match m = regex.Match(m_main.editor.Text, start);
@@ -117,23 +105,32 @@ public sealed class FindReplaceForm : System.Windows.Forms.Form
     {
         if (String.IsNullOrEmpty(txtSearchFor.Text))
             return;
+        Regex regex = SearchRegex();
+        if (regex == null)
+            return;
+        // Replace All
+        m_main.editor.Text = regex.Replace(m_main.editor.Text, (chkRegex.Checked) ? txtReplaceWith.Text : txtReplaceWith.Text.Replace("$", "$$"));
+    }
+
+    /// <summary>
+    /// Builds the regex for the searched for text; a malformed pattern is reported and gives null.
+    /// </summary>
+    private Regex SearchRegex()
+    {
         string searchText = txtSearchFor.Text.Replace("\r\n", "\n");
         string toSearchFor = (chkRegex.Checked) ? searchText : Regex.Escape(searchText);
-        Regex regex;
         try
         {
             if (chkMatchCase.Checked)
-                regex = new Regex(toSearchFor);
+                return new Regex(toSearchFor);
             else
-                regex = new Regex(toSearchFor, RegexOptions.IgnoreCase);
+                return new Regex(toSearchFor, RegexOptions.IgnoreCase);
         }
         catch (ArgumentException ex)
         {
             ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show(ex.Message, "Notepad7", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-            return;
+            return null;
         }
-        // Replace All
-        m_main.editor.Text = regex.Replace(m_main.editor.Text, (chkRegex.Checked) ? txtReplaceWith.Text : txtReplaceWith.Text.Replace("$", "$$"));
     }
 
     /// <summary>
